@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour yet; it only marks an object.
+/// </summary>
+public class CauldronSoup : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {}
+
+    // Update is called once per frame
+    void Update()
+    {}
+}

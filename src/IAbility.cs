@@ -1,0 +1,8 @@
+using UnityEngine;
+/// <summary>
+/// Anything implementing this exposes one Activate entry point.
+/// </summary>
+public interface IAbility
+{
+    void Activate();
+}
