@@ -28,9 +28,9 @@ public class Inventory : MonoBehaviour
 
     public void AddNote(SmellObject smellObject)
     {
-        // The note is read but only the ordered stack is updated; the per-note intensity totals
-        // are not touched here.
+        // Adds the intensity to the note's total, then pushes the note on the ordered stack.
         Note_Category note = smellObject.note;
+        AddNoteToDict(smellObject, note);
         AddNoteToStack(smellObject);
     }
 
