@@ -271,7 +271,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Billboard()
+    public void BillboardFacesTheCamera()
     {
         Play.Load("Overworld");
         Play.Frames(1);
@@ -279,7 +279,7 @@ public class JobTests
     }
 
     [Fact]
-    public void CameraShake()
+    public void CameraShakesAndReturns()
     {
         Play.Load("Overworld");
         Play.Frames(1);

@@ -71,10 +71,12 @@ namespace UnityEngine
 
         static void Each(string message)
         {
+            bool starting = message == "Start";
             var scripts = objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
             foreach (var script in scripts)
             {
-                if (!script.gameObject.activeInHierarchy || script.started != (message != "Start"))
+                // Start once, before the script's first other message.
+                if (!script.gameObject.activeInHierarchy || script.started == starting)
                 {
                     continue;
                 }
