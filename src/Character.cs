@@ -74,14 +74,14 @@ public class Character : MonoBehaviour
     void FixedUpdate()
     {
         // limit diagonal movement speed
+        float speed = runSpeed;
         if (horizontal != 0 && vertical != 0)
         {
-            horizontal *= moveLimiter;
-            vertical *= moveLimiter;
+            speed *= moveLimiter;
         }
 
         // body motion movement
-        body.velocity = new Vector2(horizontal * runSpeed, vertical * runSpeed);
+        body.velocity = new Vector2(horizontal * speed, vertical * speed);
 
         SpawnDust();
         ChangeSprite();

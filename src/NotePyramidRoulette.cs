@@ -51,6 +51,11 @@ public class NotePyramidRoulette : MonoBehaviour
             {
                 selectedOption -= 1;
             }
+            else
+            {
+                // From index 0 it steps back to the last note, so the next spin wraps to index 0.
+                selectedOption = Notes.Count - 1;
+            }
             // Camera.main must have a component with a SendHit method; SendMessage finds receivers
             // by name.
             Camera.main.SendMessage("SendHit");

@@ -27,7 +27,7 @@ public class SuckObjects : MonoBehaviour
         if (Input.GetButton("Fire1"))
         {
             // shoot a sweep thing forward and pull
-            var hits = Physics.SphereCastAll(transform.position, SuckRadius, Vector3.left, SuckDistance);
+            var hits = Physics.SphereCastAll(transform.position, SuckRadius, Vector3.left * SuckDistance, Mathf.Abs(SuckDistance));
             foreach (var hit in hits)
             {
                 // The player's own body is skipped so it doesn't pull itself.

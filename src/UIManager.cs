@@ -46,9 +46,8 @@ public class UIManager : MonoBehaviour
 
     public void ClearScentColors()
     {
-        // Pops once per wing image; Stack.Pop throws on an empty stack, so clearing with fewer
-        // than three colours fails.
-        for(int i = 0; i < WingImages.Length; ++i)
+        // Pops until the stack is empty, so clearing works with fewer than three colours too.
+        while(ScentColorStack.Count > 0)
         {
             PopScentColor();
         }

@@ -63,6 +63,12 @@ public class JobTests
         Assert.Empty(player.GetComponent<Inventory>().NoteStack);
         Assert.Equal(Clear, Play.Find("Wing 3").GetComponent<Image>().color);
         Assert.False(player.GetComponent<Character>().CanCraftCandle());
+
+        // Crafting with one note held clears its wing too.
+        Play.Load("Overworld");
+        Play.Frames(7, "Horizontal=1");
+        Play.Find("Player").GetComponent<Inventory>().CraftCandle();
+        Assert.Equal(Clear, Play.Find("Wing 1").GetComponent<Image>().color);
     }
 
     [Fact]

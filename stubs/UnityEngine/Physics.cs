@@ -221,6 +221,11 @@ namespace UnityEngine
         /// <summary>Hits every body, taken as a point, within the radius of the sweep's segment.</summary>
         public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance)
         {
+            // As in Unity, a cast with a negative length finds nothing.
+            if (maxDistance < 0)
+            {
+                return new RaycastHit[0];
+            }
             var end = origin + direction.normalized * maxDistance;
             return Object.FindObjectsOfType<Rigidbody>()
                 .Where(b => Vector3.Distance(Nearest(origin, end, b.transform.position), b.transform.position) <= radius)
