@@ -20,7 +20,6 @@ public class SmellObject : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        Rigidbody2D myRigidbody = gameObject.GetComponent<Rigidbody2D>();
         // Tints the sprite by note family at spawn, matching the colour shown in the inventory
         // wings.
         gameObject.GetComponent<SpriteRenderer>().color = GetColor();
