@@ -1,11 +1,11 @@
 using UnityEngine;
 
 /* DIRECTION */
+/// <summary>
+/// Cardinal directions as named values, apart from Vector2.
+/// </summary>
 public enum Direction
 {
-    /// <summary>
-    /// Cardinal directions as named values, apart from Vector2.
-    /// </summary>
     Up,
     Down,
     Left,
@@ -13,11 +13,11 @@ public enum Direction
 }
 
 /* CARD TIER */
+/// <summary>
+/// Special is listed ahead of the top, mid and base tiers.
+/// </summary>
 public enum CardTier
 {
-    /// <summary>
-    /// Special is listed ahead of the top, mid and base tiers.
-    /// </summary>
     Special,
     Top,
     Mid,
