@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules that the jobs rest on.</summary>
+/// <summary>The rules that the game rests on.</summary>
 public class RuleTests
 {
     static string EndTurn()
@@ -35,9 +35,9 @@ public class RuleTests
         Play.Load("Overworld");
         Play.Frames(26, "Horizontal=-1");
         var wheel = Object.FindObjectOfType<NotePyramidRoulette>();
-        JobTests.Pick(wheel, 2);
-        JobTests.Pick(wheel, 3);
-        JobTests.Pick(wheel, 4);
+        GameTests.Pick(wheel, 2);
+        GameTests.Pick(wheel, 3);
+        GameTests.Pick(wheel, 4);
         Play.Frames(26);
         Assert.NotNull(Play.Find("Harv"));
         Assert.Empty(wheel.SelectedNotes);
@@ -60,7 +60,7 @@ public class RuleTests
     {
         Play.Load("Overworld");
         var second = Object.Instantiate(Play.Find("Fire"), new Vector3(8, -8, 0), Quaternion.identity);
-        JobTests.BlowFireIntoBeacon();
+        GameTests.BlowFireIntoBeacon();
         second.transform.position = new Vector3(0, -7.5f, 0);
         Play.Frames(2);
         Assert.True(second.GetComponent<ParticleSystem>().isPlaying);

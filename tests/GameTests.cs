@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test for each job of the game, played in its scene as the example builds it.</summary>
-public class JobTests
+/// <summary>One test for each thing the game does, played in its scene as the example builds it.</summary>
+public class GameTests
 {
     static readonly Color Clear = new Color(0, 0, 0, 0);
 
